@@ -15,7 +15,7 @@ namespace Ralnenex.Payclock.AutoRecoveryTool
             string exe = GetUpdateManagerPath(); // Where upgrader is supposed to place UpdateManager.exe
 
             bool updated = UpdateTheUpdateManager(); // Download and silently install the latest UpdateManager
-            if (updated) {
+            if (updated && IsVersionHighEnough(exe)) {
                 LaunchUpdateManager(exe);
             } else {
                 MessageBox.Show("Unable to launch the update manager. The installed version is too old or the UpdateManager " +
