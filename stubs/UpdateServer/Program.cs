@@ -1,14 +1,22 @@
 // Stand-in for the update server, another program. Serves the files of a folder by URL path,
-// /{appCode}/Updates/{x64|x86}/{file}, and answers 404 for a file it lacks.
+// /{appCode}/Updates/{x64|x86}/{file}, and answers 404 for a file it lacks. It also answers the update web service,
+// SOAP 1.1 POSTs to /updatewebservice.asmx, from the releases in catalog.txt beside it, read anew for each call.
 // Usage: UpdateServer.exe PORT [FOLDER]; FOLDER is www beside this program unless given.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Text;
+using System.Xml.Linq;
 
 namespace Ralnenex.Payclock.AutoRecoveryTool.Stubs
 {
     static class Program
     {
+        private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
+        private static readonly XNamespace Service = "http://tempuri.org/";
+
         static void Main(string[] args)
         {
             string folder = args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "www");
@@ -19,9 +27,19 @@ namespace Ralnenex.Payclock.AutoRecoveryTool.Stubs
             while (true) {
                 HttpListenerContext context = listener.GetContext();
                 try {
-                    string file = Path.Combine(folder, Uri.UnescapeDataString(context.Request.Url.AbsolutePath).TrimStart('/'));
-                    if (File.Exists(file)) {
-                        byte[] content = File.ReadAllBytes(file);
+                    string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath);
+                    string file = Path.Combine(folder, path.TrimStart('/'));
+                    byte[] content = null;
+                    if (context.Request.HttpMethod == "POST" && path.Equals("/updatewebservice.asmx", StringComparison.OrdinalIgnoreCase)) {
+                        XElement request = XDocument.Load(context.Request.InputStream).Root.Element(Soap + "Body").Elements().First();
+                        XElement envelope = new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Soap),
+                                                         new XElement(Soap + "Body", Answer(request)));
+                        content = Encoding.UTF8.GetBytes(envelope.ToString(SaveOptions.DisableFormatting));
+                        context.Response.ContentType = "text/xml; charset=utf-8";
+                    } else if (File.Exists(file)) {
+                        content = File.ReadAllBytes(file);
+                    }
+                    if (content != null) {
                         context.Response.ContentLength64 = content.Length;
                         context.Response.OutputStream.Write(content, 0, content.Length);
                     } else {
@@ -33,6 +51,64 @@ namespace Ralnenex.Payclock.AutoRecoveryTool.Stubs
                 }
                 context.Response.Close();
             }
+        }
+
+        // The <Operation>Response to the request element of an operation of UpdateWebService
+        private static XElement Answer(XElement request)
+        {
+            string operation = request.Name.LocalName;
+            Func<string, string> sent = name => (string)request.Element(Service + name);
+            switch (operation) {
+                case "ApplicationUpdateAvailable": {
+                    string[] newest = Releases(request, bool.Parse(sent("isX64")) ? "x64" : "x86").FirstOrDefault();
+                    bool available = newest != null && new Version(newest[4]) > new Version(sent("versionString"));
+                    return Response(operation, available ? "UpdateAvailable" : "UpdateNotAvailable",
+                                    "filename", available ? newest[6] : sent("filename"));
+                }
+                case "GetLatestInstallerDownloadUrl": {
+                    string[] newest = Releases(request, bool.Parse(sent("isX86")) ? "x86" : "x64").FirstOrDefault();
+                    if (newest == null) {
+                        return Response(operation, "", "UploadTime", sent("UploadTime"), "BuildVersion", sent("BuildVersion"));
+                    }
+                    return Response(operation, string.Format("http://www.onlineupdate.example/{0}/Updates/{1}/{2}", newest[2], newest[3], newest[6]),
+                                    "UploadTime", newest[5], "BuildVersion", newest[4]);
+                }
+                case "GetNewsAndAlerts": {
+                    string[] newest = Releases(request, null).FirstOrDefault();
+                    return Response(operation, newest == null ? "" : newest[7]);
+                }
+                case "GetLatestUpgrade": {
+                    string[] upgrade = Releases(request, bool.Parse(sent("isX86")) ? "x86" : "x64")
+                        .FirstOrDefault(release => new Version(release[4]).Major == int.Parse(sent("updateManagerMajorVersion")));
+                    return Response(operation, upgrade != null ? "UpdateAvailable" : "UpdateNotAvailable",
+                                    "filename", upgrade != null ? upgrade[6] : sent("filename"),
+                                    "version", upgrade != null ? upgrade[4] : sent("version"));
+                }
+                default:
+                    throw new NotSupportedException("Unknown operation " + operation);
+            }
+        }
+
+        // The catalog's releases of the request's program and application, for a platform unless it is null, newest first
+        private static IEnumerable<string[]> Releases(XElement request, string platform)
+        {
+            return File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "catalog.txt"))
+                .Where(line => line.Length > 0 && !line.StartsWith("#"))
+                .Select(line => line.Split('|'))
+                .Where(release => release[0] == (string)request.Element(Service + "programCode") &&
+                                  release[1] == (string)request.Element(Service + "applicationCode") &&
+                                  (platform == null || release[3] == platform))
+                .OrderByDescending(release => new Version(release[4]));
+        }
+
+        // The result, then each ref parameter as a name and its value; a null value is left out as the client left it out
+        private static XElement Response(string operation, string result, params string[] namesAndValues)
+        {
+            XElement response = new XElement(Service + (operation + "Response"), new XElement(Service + (operation + "Result"), result));
+            for (int i = 0; i < namesAndValues.Length; i += 2) {
+                if (namesAndValues[i + 1] != null) response.Add(new XElement(Service + namesAndValues[i], namesAndValues[i + 1]));
+            }
+            return response;
         }
     }
 }
