@@ -60,13 +60,13 @@ namespace Ralnenex.Payclock.AutoRecoveryTool.Stubs
             Func<string, string> sent = name => (string)request.Element(Service + name);
             switch (operation) {
                 case "ApplicationUpdateAvailable": {
-                    string[] newest = Releases(request, bool.Parse(sent("isX64")) ? "x64" : "x86").FirstOrDefault();
+                    string[] newest = Releases(sent, bool.Parse(sent("isX64")) ? "x64" : "x86").FirstOrDefault();
                     bool available = newest != null && new Version(newest[4]) > new Version(sent("versionString"));
                     return Response(operation, available ? "UpdateAvailable" : "UpdateNotAvailable",
                                     "filename", available ? newest[6] : sent("filename"));
                 }
                 case "GetLatestInstallerDownloadUrl": {
-                    string[] newest = Releases(request, bool.Parse(sent("isX86")) ? "x86" : "x64").FirstOrDefault();
+                    string[] newest = Releases(sent, bool.Parse(sent("isX86")) ? "x86" : "x64").FirstOrDefault();
                     if (newest == null) {
                         return Response(operation, "", "UploadTime", sent("UploadTime"), "BuildVersion", sent("BuildVersion"));
                     }
@@ -74,11 +74,11 @@ namespace Ralnenex.Payclock.AutoRecoveryTool.Stubs
                                     "UploadTime", newest[5], "BuildVersion", newest[4]);
                 }
                 case "GetNewsAndAlerts": {
-                    string[] newest = Releases(request, null).FirstOrDefault();
+                    string[] newest = Releases(sent, null).FirstOrDefault();
                     return Response(operation, newest == null ? "" : newest[7]);
                 }
                 case "GetLatestUpgrade": {
-                    string[] upgrade = Releases(request, bool.Parse(sent("isX86")) ? "x86" : "x64")
+                    string[] upgrade = Releases(sent, bool.Parse(sent("isX86")) ? "x86" : "x64")
                         .FirstOrDefault(release => new Version(release[4]).Major == int.Parse(sent("updateManagerMajorVersion")));
                     return Response(operation, upgrade != null ? "UpdateAvailable" : "UpdateNotAvailable",
                                     "filename", upgrade != null ? upgrade[6] : sent("filename"),
@@ -90,13 +90,12 @@ namespace Ralnenex.Payclock.AutoRecoveryTool.Stubs
         }
 
         // The catalog's releases of the request's program and application, for a platform unless it is null, newest first
-        private static IEnumerable<string[]> Releases(XElement request, string platform)
+        private static IEnumerable<string[]> Releases(Func<string, string> sent, string platform)
         {
             return File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "catalog.txt"))
                 .Where(line => line.Length > 0 && !line.StartsWith("#"))
                 .Select(line => line.Split('|'))
-                .Where(release => release[0] == (string)request.Element(Service + "programCode") &&
-                                  release[1] == (string)request.Element(Service + "applicationCode") &&
+                .Where(release => release[0] == sent("programCode") && release[1] == sent("applicationCode") &&
                                   (platform == null || release[3] == platform))
                 .OrderByDescending(release => new Version(release[4]));
         }
