@@ -38,7 +38,7 @@ namespace Ralnenex.Payclock.AutoRecoveryTool.Tests
                         Assert.True(WaitFor(() => ErrorDialogShows()), "No error dialog with " + folder);
                         Assert.False(File.Exists(StartRecord), "UpdateManager was started with " + folder);
                     } finally {
-                        tool.Kill();
+                        if (!tool.HasExited) tool.Kill(); // An exited tool must not hide the failed check
                         tool.WaitForExit();
                     }
                 }
