@@ -15,7 +15,7 @@ namespace Ralnenex.Payclock.AutoRecoveryTool
             string exe = GetUpdateManagerPath(); // Where upgrader is supposed to place UpdateManager.exe
 
             bool updated = UpdateTheUpdateManager(); // Download and silently install the latest UpdateManager
-            if (updated && IsVersionHighEnough(exe)) {
+            if ((updated || File.Exists(exe)) && IsVersionHighEnough(exe)) { // Offline, an installed one that is new enough still runs
                 LaunchUpdateManager(exe);
             } else {
                 MessageBox.Show("Unable to launch the update manager. The installed version is too old or the UpdateManager " +
@@ -63,6 +63,7 @@ namespace Ralnenex.Payclock.AutoRecoveryTool
                     install.WaitForExit();
                     install.Refresh();
                     updatedAndInstalled = (install.ExitCode == 0);
+                    install.Dispose();
                 }
             } catch(Exception ex) {
                 MessageBox.Show("Error updating the update manager: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);

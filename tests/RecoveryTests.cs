@@ -17,11 +17,23 @@ namespace Ralnenex.Payclock.AutoRecoveryTool.Tests
         [Fact]
         public void RecoveryInstallsAndStartsTheUpdateManager()
         {
-            using (StandInServer server = new StandInServer()) {
+            StandInServer server = new StandInServer();
+            using (server) {
                 Process tool = StartTool(server);
                 Assert.True(tool.WaitForExit(60000), "AutoRecoveryTool did not exit");
                 Assert.Equal(new Version("1.0.0.12"), AssemblyName.GetAssemblyName(Path.Combine(InstallDirectory, "UpdateManager.exe")).Version);
                 Assert.True(WaitFor(() => File.Exists(StartRecord)), "UpdateManager was not started");
+            }
+
+            // With the server gone, the installed UpdateManager still starts once the download error is closed
+            File.Delete(StartRecord);
+            Process offline = StartTool(server, true);
+            try {
+                Assert.True(WaitFor(() => Xdotool("search --name ^Error$ windowfocus --sync key Return")), "No download error dialog");
+                Assert.True(WaitFor(() => File.Exists(StartRecord)), "The installed UpdateManager was not started offline");
+            } finally {
+                if (!offline.HasExited) offline.Kill();
+                offline.WaitForExit();
             }
         }
 
@@ -35,7 +47,7 @@ namespace Ralnenex.Payclock.AutoRecoveryTool.Tests
                 using (StandInServer server = new StandInServer(folder)) {
                     Process tool = StartTool(server);
                     try {
-                        Assert.True(WaitFor(() => ErrorDialogShows()), "No error dialog with " + folder);
+                        Assert.True(WaitFor(() => Xdotool("search --name ^Error$")), "No error dialog with " + folder);
                         Assert.False(File.Exists(StartRecord), "UpdateManager was started with " + folder);
                     } finally {
                         if (!tool.HasExited) tool.Kill(); // An exited tool must not hide the failed check
@@ -45,10 +57,10 @@ namespace Ralnenex.Payclock.AutoRecoveryTool.Tests
             }
         }
 
-        // Starts AutoRecoveryTool as the README does, from an empty install folder
-        private static Process StartTool(StandInServer server)
+        // Starts AutoRecoveryTool as the README does, from an empty install folder unless told to keep it
+        private static Process StartTool(StandInServer server, bool keepInstall = false)
         {
-            if (Directory.Exists(InstallDirectory)) Directory.Delete(InstallDirectory, true);
+            if (!keepInstall && Directory.Exists(InstallDirectory)) Directory.Delete(InstallDirectory, true);
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(StandInServer.RepositoryDirectory, "src", "bin", "Debug", "net48", "AutoRecoveryTool.exe") + "\"");
             start.UseShellExecute = false;
             start.EnvironmentVariables["http_proxy"] = server.Proxy;
@@ -56,9 +68,9 @@ namespace Ralnenex.Payclock.AutoRecoveryTool.Tests
             return Process.Start(start);
         }
 
-        private static bool ErrorDialogShows()
+        private static bool Xdotool(string arguments)
         {
-            Process search = Process.Start(new ProcessStartInfo("xdotool", "search --name ^Error$") { UseShellExecute = false, RedirectStandardOutput = true });
+            Process search = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true });
             search.StandardOutput.ReadToEnd();
             search.WaitForExit();
             return search.ExitCode == 0;
